@@ -55,7 +55,7 @@ public class NetworkReadyTests
             Assert.Equal(address, Driver.Find<Label>(ready, "IPAddressSmall").Text);
             Assert.Equal(new[] { "start ftp0:" }, File.ReadAllLines("services.log"));
             Assert.All(ready.panel1.Controls.OfType<PictureBox>(), box => Assert.NotNull(box.Image));
-            Ftp();
+            Assert.True(Ftp().ToInt32() > 0);
         }
     }
 

@@ -73,8 +73,9 @@ namespace ThinStateWizard
                         {
                             ClientList.Add(((int)m.WParam), picture);
                         }
-                        // The first active client hides the setup steps behind the icons.
-                        if (numCons++ == 0)
+                        // The first active client hides the setup steps behind the icons. A client
+                        // turned away because every slot is busy is not counted.
+                        if (picture != null && numCons++ == 0)
                         {
                             parent.panel1.SendToBack();
                         }

@@ -95,6 +95,24 @@ public class NetworkReadyTests
     }
 
     [Fact]
+    public void AClientTurnedAwayWhileAllSlotsAreBusyDoesNotKeepPanel1Behind()
+    {
+        using (Wizard wizard = Driver.Start())
+        {
+            NetworkReady ready = Ready(wizard);
+            for (int key = 0; key < 100; key++)
+                Driver.Post(Ftp(), WM_PROGRESS_FTPSEND, key, 0);
+            Driver.Pump(() => Slot(ready, 99) != null);
+            Driver.Post(Ftp(), WM_PROGRESS_FTPSEND, 100, 0);
+            Driver.Post(Ftp(), WM_PROGRESS_FTPSEND, 100, 10);
+            for (int key = 0; key < 100; key++)
+                Driver.Post(Ftp(), WM_PROGRESS_FTPSEND, key, 100);
+            Driver.Pump(() => ready.DeployCount.Text == "100");
+            Assert.False(Panel1Behind(ready));
+        }
+    }
+
+    [Fact]
     public void FailedClientIsHiddenAndNotCounted()
     {
         using (Wizard wizard = Driver.Start())

@@ -22,7 +22,7 @@ namespace ThinStateWizard
         public const int WM_PROGRESS_FTPSEND = 1324;
         public const int WM_PROGRESS_FTPERR = 1325;
 
-        Dictionary<int, Object> ClientList = new Dictionary<int, Object>();
+        Dictionary<int, TransparentProgressPictureBox> ClientList = new Dictionary<int, TransparentProgressPictureBox>();
 
         private NetworkReady parent;
         private int count;
@@ -46,13 +46,13 @@ namespace ThinStateWizard
                     {
                         if (value < 100)
                         {
-                            ((TransparentProgressPictureBox)ClientList[key]).Current = value;
+                            ClientList[key].Current = value;
                         }
                         else
                         {
-                            if (parent.panel2.Controls.Contains((TransparentProgressPictureBox)ClientList[key]))
+                            if (parent.panel2.Controls.Contains(ClientList[key]))
                             {
-                                parent.RemoveTarget((TransparentProgressPictureBox)ClientList[key]);
+                                parent.RemoveTarget(ClientList[key]);
                             }
                             parent.DeployCount.Text = "" + ++count;
                             // When the last active client finishes, the setup steps come back on
@@ -71,7 +71,7 @@ namespace ThinStateWizard
                         var picture = parent.AddNewTarget();
                         if (picture != null)
                         {
-                            ClientList.Add(((int)m.WParam), picture);
+                            ClientList.Add(key, picture);
                         }
                         // The first active client hides the setup steps behind the icons. A client
                         // turned away because every slot is busy is not counted.
@@ -88,9 +88,9 @@ namespace ThinStateWizard
                     int key1 = ((int)m.WParam);
                     if (ClientList.ContainsKey(key1))
                     {
-                        if (parent.panel2.Controls.Contains((TransparentProgressPictureBox)ClientList[key1]))
+                        if (parent.panel2.Controls.Contains(ClientList[key1]))
                         {
-                            parent.RemoveTarget((TransparentProgressPictureBox)ClientList[key1]);
+                            parent.RemoveTarget(ClientList[key1]);
                         }
                         if (--numCons == 0)
                         {

@@ -78,8 +78,8 @@ namespace ThinStateWizard
             {
                 TargetFill1.FullPicture = (Image)res.GetObject("AndesFull");
             }
-            // Max is 100 from InitializeComponent, so this shows the sample icon completely full.
-            TargetFill1.Current = MAX_CLIENTS;
+            // Shows the sample icon completely full.
+            TargetFill1.Current = TargetFill1.Max;
 
             // Assign Images
             Step1.Image = (Image)res.GetObject("step1");
@@ -88,8 +88,8 @@ namespace ThinStateWizard
             Step4.Image = (Image)res.GetObject("step4");
             Step5.Image = (Image)res.GetObject("step5");
 
-            // creates dynamic array
-            TargetArray = (TransparentProgressPictureBox[])Array.CreateInstance(typeof(TransparentProgressPictureBox), MAX_CLIENTS);
+            // One icon per slot, created when the slot is first handed out.
+            TargetArray = new TransparentProgressPictureBox[MAX_CLIENTS];
 
             // Creates dynamic array of locations, so we can put picture in a new spot at initialization.
             TargetLocations = new Point[MAX_CLIENTS];
@@ -210,7 +210,7 @@ namespace ThinStateWizard
                 // Every slot below Position is non-null, because FindFirstOpenSlot would otherwise
                 // have stopped earlier. Bringing them forward from Position down to 0 leaves slot
                 // 0 on top.
-                int i = pic.TabIndex;
+                int i = Position;
                 while (i >= 0)
                 {
                     TargetArray[i].BringToFront();

@@ -20,7 +20,7 @@ namespace ThinStateWizard
 		   out int BytesReturned);
 
         /// <summary>
-        /// Used to find the unit type: (Andes or Biknis)
+        /// Used to find the unit type: (Andes or Bikini)
         /// </summary>
         public static Units GetUnitType()
         {
@@ -28,7 +28,7 @@ namespace ThinStateWizard
             byte[] outBuf;
             char[] outText;
             bool ioReturn;
-            Decoder uniDecoder;
+            Decoder asciiDecoder;
             string strBuffer;
 
             // Four ints make 16 bytes, the input size passed to KernelIoControl.
@@ -46,20 +46,19 @@ namespace ThinStateWizard
             // use by Decoder to populate managed string array 
             outText = new char[MAX_BIOS_STR];
 
-            //Call KernalIoControl; decode the OutBuf structure from byte to char
+            //Call KernelIoControl; decode the OutBuf structure from byte to char
             ioReturn = KernelIoControl(IOCTL_HAL_GET_DEVICE_INFO, InData, 16, outBuf, MAX_BIOS_STR, out returnedBytes);
-            uniDecoder = Encoding.ASCII.GetDecoder();
+            asciiDecoder = Encoding.ASCII.GetDecoder();
             // This call overwrites returnedBytes and ioReturn with decoder results.
-            uniDecoder.Convert(outBuf, 0, MAX_BIOS_STR, outText, 0, MAX_BIOS_STR, true, out returnedBytes, out charsReturned, out ioReturn);
+            asciiDecoder.Convert(outBuf, 0, MAX_BIOS_STR, outText, 0, MAX_BIOS_STR, true, out returnedBytes, out charsReturned, out ioReturn);
 
             // load decoded characters into string
             strBuffer = new string(outText);
 
-            // Bikinis start with 786R3
-            if (strBuffer.ToString().StartsWith("786R3"))
+            // Bikinis start with 786R3. Any other string, including an all-NUL buffer from a call
+            // that wrote nothing, is treated as Andes.
+            if (strBuffer.StartsWith("786R3"))
             {
-                // Any other string, including an all-NUL buffer from a call that wrote nothing, is
-                // treated as Andes.
                 return Units.Bikini;
             }
             else

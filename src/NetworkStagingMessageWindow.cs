@@ -24,14 +24,12 @@ namespace ThinStateWizard
             switch (m.Msg)
             {
                 case WM_UPDATE_PROGRESSBAR:
-                    int result = (int)m.WParam;
+                    int progress = (int)m.WParam;
                     // Values outside 0..100 leave both the label and the bar unchanged.
-                    if ((result >= 0) && (result <= 100))
+                    if ((progress >= 0) && (progress <= 100))
                     {
-                        {
-                            parent.PercentCounter.Text = (result).ToString() + "%";
-                            parent.ProgressBar.Current = result;
-                        }
+                        parent.PercentCounter.Text = progress.ToString() + "%";
+                        parent.ProgressBar.Current = progress;
                     }
                     break;
                 default:

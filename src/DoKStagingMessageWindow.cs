@@ -17,7 +17,7 @@ namespace ThinStateWizard
 
         DoKStaging parent = null;
         Stages stage;
-        public DoKStagingMessageWindow.Stages Stage
+        public Stages Stage
         {
             get { return stage; }
             // Values outside the enum are ignored, and the current stage is kept.
@@ -41,18 +41,18 @@ namespace ThinStateWizard
                     {
                         switch (stage)
                         {
-                            case (Stages.DoKFlashStage):
+                            case Stages.DoKFlashStage:
                                 // The flash stage covers the first 10% of the overall figure.
                                 // Progress 50 shows "5%" while DoKProgress drains to 50.
                                 parent.DoKProgress.Current = 100 - progress;
-                                parent.PercentDone.Text = (((int)(0.1 * progress))).ToString() + "%";
+                                parent.PercentDone.Text = ((int)(0.1 * progress)).ToString() + "%";
                                 break;
-                            case (Stages.ImgCaptureStage):
-                                parent.TCProgress.Current = (100 - progress);
+                            case Stages.ImgCaptureStage:
+                                parent.TCProgress.Current = 100 - progress;
                                 parent.DoKProgress.Current = progress;
                                 // The capture stage maps onto 10..100%. Progress 50 shows 10 + 45
                                 // = "55%", with TCProgress draining and DoKProgress filling.
-                                parent.PercentDone.Text = (((int)(0.1 * 100 + 0.9 * progress))).ToString() + "%";
+                                parent.PercentDone.Text = ((int)(0.1 * 100 + 0.9 * progress)).ToString() + "%";
                                 break;
                             default:
                                 break;

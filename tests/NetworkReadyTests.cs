@@ -100,13 +100,14 @@ public class NetworkReadyTests
         using (Wizard wizard = Driver.Start())
         {
             NetworkReady ready = Ready(wizard);
+            IntPtr ftp = Ftp();
             for (int key = 0; key < 100; key++)
-                Driver.Post(Ftp(), WM_PROGRESS_FTPSEND, key, 0);
+                Driver.Post(ftp, WM_PROGRESS_FTPSEND, key, 0);
             Driver.Pump(() => Slot(ready, 99) != null);
-            Driver.Post(Ftp(), WM_PROGRESS_FTPSEND, 100, 0);
-            Driver.Post(Ftp(), WM_PROGRESS_FTPSEND, 100, 10);
+            Driver.Post(ftp, WM_PROGRESS_FTPSEND, 100, 0);
+            Driver.Post(ftp, WM_PROGRESS_FTPSEND, 100, 10);
             for (int key = 0; key < 100; key++)
-                Driver.Post(Ftp(), WM_PROGRESS_FTPSEND, key, 100);
+                Driver.Post(ftp, WM_PROGRESS_FTPSEND, key, 100);
             Driver.Pump(() => ready.DeployCount.Text == "100");
             Assert.False(Panel1Behind(ready));
         }
